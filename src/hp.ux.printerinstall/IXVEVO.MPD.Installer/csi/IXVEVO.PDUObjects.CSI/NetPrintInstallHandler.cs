@@ -96,7 +96,7 @@ namespace IXVEVO.PDUObjects.CSI
             m_logger.LogInfo("hardwareAddress: " + hardwareAddress);
 
             ReturnStatusType retVal = m_netPrintWrapper.Setup(plugInPath, plugInName, printerPortName,
-                infFileFromDriverStore, printDriverName, ipAddress, usbID, discoveredPrinter.HardwareAddress, discoveredPrinter.HostName);
+                infFileFromDriverStore, printDriverName, ipAddress, usbID, discoveredPrinter.HardwareAddress, hostName);
             if (retVal.Equals(ReturnStatusType.Success))
             {
                 m_logger.LogInfo("Calling NetPrintWrapper.Execute()");

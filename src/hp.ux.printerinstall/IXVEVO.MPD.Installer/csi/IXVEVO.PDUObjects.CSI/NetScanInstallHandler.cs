@@ -103,6 +103,13 @@ namespace IXVEVO.PDUObjects.CSI
             return retVal;
         }
 
+        public ReturnStatusType Uninstall()
+        {
+            m_logger.LogError("NetScanInstallHandler cannot uninstall a network scan driver.");
+            m_logger.LogInfo("Returning: FinishedFailError");
+            return ReturnStatusType.FinishedFailError;
+        }
+
         private string GetAppropriateIPAddress(string ipv4Address, string ipv6Addresses, uint numipv6Addresses)
         {
             return new NetInstallHandlerHelper(m_logger).GetAppropriateIPAddress(ipv4Address, ipv6Addresses, numipv6Addresses);
