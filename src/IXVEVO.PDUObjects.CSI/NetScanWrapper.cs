@@ -1,5 +1,4 @@
 using System;
-using System.Runtime;
 using IXVEVO.CommonTools.CSI;
 using IXVEVO.CommonTypes.CSI;
 using System.Text;

@@ -1,7 +1,6 @@
 using System;
 using System.Runtime.InteropServices;
 using IXVEVO.CommonTools.CSI;
-using System.Runtime;
 
 namespace IXVEVO.PDUObjects.CSI
 {
@@ -23,8 +22,7 @@ namespace IXVEVO.PDUObjects.CSI
         {
             m_logger.LogInfo("PrintUIEntry starting " + commandLine);
             int iRet = PrintUIEntryW(IntPtr.Zero, IntPtr.Zero, commandLine, 0);
-            string usedError = ErrorString.GetErrorString(iRet);
-            m_logger.LogInfo("PrintUIEntry returned " + usedError);
+            m_logger.LogInfo("PrintUIEntry returned " + ErrorString.GetErrorString(iRet));
             return iRet;
         }
     }

@@ -111,8 +111,7 @@ namespace IXVEVO.PDUObjects.CSI
             }
             string installToPortString = String.Format(m_installToPortString, printerFriendlyName, printDriverName, portName, infPath);
 
-            ReturnStatusType resultValue = RunCommand(installToPortString);
-            return resultValue;
+            return RunCommand(installToPortString);
         }
 
         /// <summary>
@@ -250,8 +249,7 @@ namespace IXVEVO.PDUObjects.CSI
         public ReturnStatusType PrintWindowsTestPage(string printerFriendlyName)
         {
             string testPageString = String.Format(m_printTestPageString, printerFriendlyName);
-            ReturnStatusType resultValue = RunCommand(testPageString);
-            return resultValue;
+            return RunCommand(testPageString);
         }
 
         /// <summary>
@@ -262,8 +260,7 @@ namespace IXVEVO.PDUObjects.CSI
         public ReturnStatusType SetDefaultPrinter(string printerFriendlyName)
         {
             string defaultPrinterString = String.Format(m_defaultPrinterString, printerFriendlyName);
-            ReturnStatusType resultValue = RunCommand(defaultPrinterString);
-            return resultValue;
+            return RunCommand(defaultPrinterString);
         }
 
         /// <summary>
@@ -275,8 +272,7 @@ namespace IXVEVO.PDUObjects.CSI
         public ReturnStatusType SetPrinterComment(string printerFriendlyName, string commentText)
         {
             string commentString = String.Format(m_commentString, printerFriendlyName, commentText);
-            ReturnStatusType resultValue = RunCommand(commentString);
-            return resultValue;
+            return RunCommand(commentString);
         }
     }
 }
